@@ -30,7 +30,7 @@ public class ConfirmationDialogRefs : MonoBehaviour
     public Transform dialogContainer;
 }
 
-public class ConfirmationDialogViewController
+public class ConfirmationDialogViewController : BaseController
 {
     private ConfirmationDialogRefs refs;
     private ConfirmationDialogModel confirmationDialogModel;

@@ -31,6 +31,15 @@ public class GameController : Singleton<GameController> {
 		}
     }
 
+	public bool IsAllowedToShowAd{
+		get{
+			return isAllowedToShowAd;
+		}
+		set{
+			isAllowedToShowAd = value;
+		}
+	}
+
 	#region INITIALIZATION
 	/// <summary>
 	/// The upgrade controllers start with empty lists. Their Add...Data calls and LoadGameData must
@@ -50,6 +59,7 @@ public class GameController : Singleton<GameController> {
 		viewController = new ViewController ();
 		SoundController.Instance.Initialize ();
 		InitializeEvents ();
+		SignInUser ();
 	}
 
 	void InitializeEvents(){

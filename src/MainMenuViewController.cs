@@ -1,4 +1,3 @@
-using Velvomex.Animation;
 using Velvomex.Utils;
 using UnityEngine;
 using UnityEngine.UI;

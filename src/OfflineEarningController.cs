@@ -130,8 +130,8 @@ public class OfflineEarningController
 	{
 		DateTime startTime = DatabaseManager.GetTime("ApplicationPauseTime", DateTime.Now);
 		TimeSpan timeDifference = DateTime.Now.Subtract(startTime);
-		// Days are left out and Seconds / 60 is always 0, so 1 day 2 h 5 min 40 s gives 125.
-		long timeInMinutes = (timeDifference.Hours * 60) + timeDifference.Minutes + (timeDifference.Seconds / 60);
+		// Every whole minute away counts, days included, so 1 day 2 h 5 min 40 s gives 1565.
+		long timeInMinutes = (long)timeDifference.TotalMinutes;
 
 		return timeInMinutes;
 	}
