@@ -48,7 +48,8 @@ public class vHUDRewardAnimation
                 smallestQuantityPerObject, rewardType, target));
         }
 
-        var totalObjectQuantity = smallestQuantityPerObject * loopCount;
+        // Counts the icons actually flown: a fractional loopCount still flies a whole number.
+        var totalObjectQuantity = smallestQuantityPerObject * rewardObjects.Count;
         // This can be negative when rounding goes up. Example: 110 over 24 gives 5 each, so −10 is
         // added now and 120 arrives with the icons.
         var remainingRewardQuantity = rewardQuantity - totalObjectQuantity;
