@@ -74,7 +74,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
 		public static bool HasKey(string key) => Data.ContainsKey(key);
 		public static void DeleteKey(string key) => Data.Remove(key);
-		public static void DeleteAll() => Data.Clear();
 
 		public static void Save()
 		{
@@ -119,20 +118,15 @@ namespace UnityEngine
 			return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
 		}
 
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
-
 		public static void UnloadAsset(Object assetToUnload) { }
 	}
 
 	public class TextAsset : Object
 	{
 		readonly byte[] data;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] bytes) { data = bytes; }
 
 		public byte[] bytes => data;
 		public string text => new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd();
-		public override string ToString() => text;
 	}
 }
