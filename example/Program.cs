@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public static class Program
 {
 	const float FrameTime = 1f / 30f;
-	const string Usage = "commands: tap, key space, wait SECONDS, call Handler.Method [int], pause, resume, screen, quit";
+	const string Usage = "commands: tap, key space, wait SECONDS, call Handler.Method [int], type Refs.field [TEXT], pause, resume, screen, quit";
 
 	public static int Main(string[] args)
 	{
@@ -76,6 +76,10 @@ public static class Program
 				Call(cmd[1], cmd.Length == 3 ? int.Parse(cmd[2], CultureInfo.InvariantCulture) : (int?)null);
 				EngineHost.RunFrame(FrameTime);
 				break;
+			case "type" when cmd.Length >= 2:
+				TypeInto(cmd[1], string.Join(" ", cmd.Skip(2)));
+				EngineHost.RunFrame(FrameTime);
+				break;
 			case "pause":
 				EngineHost.SendApplicationPause(true);
 				break;
@@ -101,16 +105,24 @@ public static class Program
 	}
 
 	/// <summary>
+	/// The scene's active component of the type that a "Type.member" target names, or null.
+	/// </summary>
+	static Component ActiveComponent(string target)
+	{
+		int dot = target.IndexOf('.');
+		Type type = dot > 0 ? typeof(GameRefs).Assembly.GetType(target.Substring(0, dot)) : null;
+		return type == null ? null : UnityEngine.Object.FindObjectsOfType(type).OfType<Component>()
+			.FirstOrDefault(c => c.gameObject.activeInHierarchy);
+	}
+
+	/// <summary>
 	/// A button press: the public method of the scene's active component of that type.
 	/// </summary>
 	static void Call(string target, int? argument)
 	{
-		int dot = target.IndexOf('.');
-		Type type = dot > 0 ? typeof(GameRefs).Assembly.GetType(target.Substring(0, dot)) : null;
-		MethodInfo method = type == null ? null : type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-			.FirstOrDefault(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == (argument.HasValue ? 1 : 0));
-		Component component = type == null ? null : UnityEngine.Object.FindObjectsOfType(type).OfType<Component>()
-			.FirstOrDefault(c => c.gameObject.activeInHierarchy);
+		Component component = ActiveComponent(target);
+		MethodInfo method = component == null ? null : component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+			.FirstOrDefault(m => m.Name == target.Substring(target.IndexOf('.') + 1) && m.GetParameters().Length == (argument.HasValue ? 1 : 0));
 		if (method == null || component == null)
 		{
 			Console.WriteLine("no active " + target);
@@ -128,6 +140,23 @@ public static class Program
 	}
 
 	/// <summary>
+	/// A player typing into a field: sets the text of that InputField on the scene's active component
+	/// of that type.
+	/// </summary>
+	static void TypeInto(string target, string text)
+	{
+		Component component = ActiveComponent(target);
+		FieldInfo field = component == null ? null : component.GetType().GetField(target.Substring(target.IndexOf('.') + 1), BindingFlags.Public | BindingFlags.Instance);
+		InputField input = field == null ? null : field.GetValue(component) as InputField;
+		if (input == null)
+		{
+			Console.WriteLine("no active input field " + target);
+			return;
+		}
+		input.text = text;
+	}
+
+	/// <summary>
 	/// The text shown: every Text on an active object that holds any, with its object's name.
 	/// </summary>
 	static void PrintScreen()
@@ -136,6 +165,11 @@ public static class Program
 		{
 			if (text.gameObject.activeInHierarchy && !string.IsNullOrEmpty(text.text))
 				Console.WriteLine(text.gameObject.name + ": " + text.text);
+		}
+		foreach (InputField input in UnityEngine.Object.FindObjectsOfType(typeof(InputField)).OfType<InputField>())
+		{
+			if (input.gameObject.activeInHierarchy && !string.IsNullOrEmpty(input.text))
+				Console.WriteLine(input.gameObject.name + ": " + input.text);
 		}
 	}
 }

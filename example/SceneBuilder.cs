@@ -99,6 +99,7 @@ public static class SceneBuilder
 
 		GameRefs gameRefs = new GameObject("GameRefs").AddComponent<GameRefs>();
 		Fill(gameRefs);
+		gameRefs.soundRefs.bgMusicAudioSource.loop = true;
 
 		// Each view object carries its view's refs and starts hidden; the views open it.
 		ViewRefs views = gameRefs.viewRefs;

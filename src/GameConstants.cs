@@ -307,7 +307,7 @@ public class GameConstants
     /// <summary>
     /// Channels are divided by 255 to move 0-255 colour values into Unity's 0-1 range.
     /// </summary>
-    public static Color GreenColor = new Color(1, 143.0f / 255.0f, 83.0f / 255.0f);
+    public static Color GreenColor = new Color(1.0f / 255.0f, 143.0f / 255.0f, 83.0f / 255.0f);
     public static Color RedColor = new Color(251.0f / 255.0f, 89.0f / 255.0f, 94.0f / 255.0f);
     public static Color PurpleColor = new Color(218.0f / 255.0f, 98.0f / 255.0f, 225.0f / 255.0f);
 

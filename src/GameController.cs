@@ -341,7 +341,10 @@ public class GameController : Singleton<GameController> {
 	}
 
 	void HandleRateUsAppearance(){
-		
+		if (!GameData.IsRateUsClicked && GameData.Sessions >= GameConstants.RateUsInitialSession && GameData.RateUsSession != GameData.Sessions) {
+			GameData.RateUsSession = GameData.Sessions;
+			EventManager.DoFireOpenViewEvent (Views.RateUs, null);
+		}
 	}
 
 	void HandleInterstitialAppearance(){

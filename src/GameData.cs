@@ -16,7 +16,9 @@ public static class GameData {
 	private static bool isVibrationOn = true;
 	private static bool isQualityOn = true;
 	private static bool isNoAdsPurchased;
+	private static bool isRateUsClicked;
 	private static int sessions;
+	private static int rateUsSession;
 	private static DateTime startTime = DateTime.Now;
 	#endregion
 
@@ -89,11 +91,26 @@ public static class GameData {
 		get { return isNoAdsPurchased; }
 	}
 
+	public static bool IsRateUsClicked {
+		get { return isRateUsClicked; }
+	}
+
 	public static int Sessions {
 		get { return sessions; }
 		set {
 			sessions = value;
 			DatabaseManager.SetInt(GameConstants.Sessions, value);
+		}
+	}
+
+	/// <summary>
+	/// The session in which the rate-us view last opened.
+	/// </summary>
+	public static int RateUsSession {
+		get { return rateUsSession; }
+		set {
+			rateUsSession = value;
+			DatabaseManager.SetInt(GameConstants.RateUsSession, value);
 		}
 	}
 
@@ -116,6 +133,7 @@ public static class GameData {
 	}
 
 	public static void RatUsClicked() {
+		isRateUsClicked = true;
 		DatabaseManager.SetBool(GameConstants.IsRateUsClicked, true);
 	}
 
@@ -129,7 +147,9 @@ public static class GameData {
 		isVibrationOn = DatabaseManager.GetBool(GameConstants.isVibrationOn, true);
 		isQualityOn = DatabaseManager.GetBool(GameConstants.isQualityOn, true);
 		isNoAdsPurchased = DatabaseManager.GetBool(GameConstants.noAdsPurchased);
+		isRateUsClicked = DatabaseManager.GetBool(GameConstants.IsRateUsClicked);
 		sessions = DatabaseManager.GetInt(GameConstants.Sessions);
+		rateUsSession = DatabaseManager.GetInt(GameConstants.RateUsSession);
 		startTime = DatabaseManager.GetTime(GameConstants.CharacterStartTime, DateTime.Now);
 	}
 	#endregion

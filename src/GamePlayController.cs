@@ -371,7 +371,7 @@ public class GamePlayController : Singleton<GamePlayController>
     {
         if (isEarlyTap)
         {
-            // The too-early image reuses the stored index without drawing a new one.
+            tooEarlyHitLastRan = GetUniqueRandomNumber(tooEarlyHitLastRan, UIIconsData.Instance.tooEarlyImgs.Length);
             gamePlayViewController.PlayTapTimeImgAnimation(UIIconsData.Instance.tooEarlyImgs[tooEarlyHitLastRan]);
         }
         else if (!isEarlyTap)
@@ -1612,7 +1612,7 @@ public class GamePlayController : Singleton<GamePlayController>
     }
 
     /// <summary>
-    /// When the remaining time reaches the unlock threshold, the character is unlocked. The
+    /// When no time remains, the character is unlocked. The
     /// TimeSpan is returned for the countdown text.
     /// </summary>
     private TimeSpan CheckTimer()
@@ -1620,7 +1620,7 @@ public class GamePlayController : Singleton<GamePlayController>
         startTime = GameData.StartTime;
         GameData.StartTime = startTime;
         TimeSpan diff = GetRemainingTime();
-        if (diff.TotalSeconds <= GameConstants.girlUnlockTimeInMinutes)
+        if (diff.TotalSeconds <= 0)
         {
             CharacterUnlocked();
         }

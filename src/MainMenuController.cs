@@ -206,6 +206,7 @@ public class MainMenuController : BaseController {
 		ManageUpgradeButtonState();
 	}
 	private void SetNoAdsButton() {
+		mainMenuViewController.SetNoAdsButton(!GameData.IsNoAdsPurchased);
 	}
 
 	private void ManageUpgradeButtonState () {

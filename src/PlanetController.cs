@@ -410,6 +410,7 @@ public class PlanetController : GamePlayStateBaseController
 		if (this.shootingStarCoroutine != null)
 		{
 			Singleton<GamePlayController>.Instance.StopCoroutine(this.shootingStarCoroutine);
+			this.shootingStarCoroutine = null;
 		}
 	}
 

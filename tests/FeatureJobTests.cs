@@ -96,42 +96,61 @@ public class FeatureJobTests
 		{
 			game.Press<GamePlayEventHandler>(h => h.BuyNoAds());
 			Assert.True(GameHost.Shows("SORRY! TRY AGAIN LATER"));
-			Assert.True(GameHost.Play.noAdsButtonObj.activeSelf);
+			Assert.True(GameHost.Play.noAdsButtonObj.activeSelf && GameHost.Menu.noAdsObj.activeSelf);
 
 			UnityEngine.Purchasing.Store.ApproveForTests = true;
 			game.Press<GamePlayEventHandler>(h => h.BuyNoAds());
-			Assert.False(GameHost.Play.noAdsButtonObj.activeSelf);
+			Assert.False(GameHost.Play.noAdsButtonObj.activeSelf || GameHost.Menu.noAdsObj.activeSelf);
 			game.Press<GamePlayEventHandler>(h => h.PurchaseGirl());
 			Assert.True(GameData.IsCharacterUnlocked);
 			Assert.True(GameHost.Play.notificationObj.activeSelf);
 		}
 	}
 
+	/// <summary>A round with no tap, then Claim: whether the rate-us view opens after it.</summary>
+	static bool RateUsOpensAfterClaim(GameHost game)
+	{
+		game.PlayRound(0);
+		game.Press<RewardEventHandler>(h => h.Claim());
+		game.Wait(3f);
+		return Active(GameHost.Refs.viewRefs.rateUs);
+	}
+
 	[Fact]
-	public void Job11_RateUsOpensStorePageAndDialogCloses()
+	public void Job11_RateUsFromTheFifthLaunchOnceALaunchUntilRated()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
 			string page = ThirdPartyConstants.StorePageUrl + GameConstants.BundleIdentifier;
-			game.Press<GamePlayEventHandler>(h => h.RateUsClicked());
-			Assert.Equal(page, Application.LastOpenedURL);
-			Assert.True(DatabaseManager.GetBool(GameConstants.IsRateUsClicked));
+			for (int launch = 2; launch <= 4; launch++)
+			{
+				game.Restart();
+				game.ToMenu();
+			}
+			Assert.False(RateUsOpensAfterClaim(game));
 
-			Application.LastOpenedURL = null;
-			GameObject view = GameHost.Refs.viewRefs.rateUs;
-			EventManager.DoFireOpenViewEvent(Views.RateUs, null);
-			game.Wait(0.6f);
+			game.Restart();
+			game.ToMenu();
+			Assert.True(RateUsOpensAfterClaim(game));
 			Assert.True(GameHost.Shows(TextConstants.RateUsDesc) && GameHost.Shows(TextConstants.FiveStars));
 			game.Press<RateUsEventHandler>(h => h.RateUsLater());
 			game.Wait(0.3f);
-			Assert.False(Active(view));
+			Assert.False(Active(GameHost.Refs.viewRefs.rateUs));
 			Assert.Null(Application.LastOpenedURL);
+			Assert.False(RateUsOpensAfterClaim(game));
 
-			EventManager.DoFireOpenViewEvent(Views.RateUs, null);
-			game.Wait(0.6f);
+			game.Restart();
+			game.ToMenu();
+			Assert.True(RateUsOpensAfterClaim(game));
 			game.Press<RateUsEventHandler>(h => h.RateUsNow());
-			game.Wait(0.3f);
-			Assert.False(Active(view));
+			Assert.Equal(page, Application.LastOpenedURL);
+			game.Restart();
+			game.ToMenu();
+			Assert.False(RateUsOpensAfterClaim(game));
+
+			// The settings' own button opens the store page too.
+			Application.LastOpenedURL = null;
+			game.Press<GamePlayEventHandler>(h => h.RateUsClicked());
 			Assert.Equal(page, Application.LastOpenedURL);
 		}
 	}

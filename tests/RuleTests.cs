@@ -179,6 +179,23 @@ public class RuleTests
 	}
 	#endregion
 
+	#region CHARACTER UNLOCK
+	[Fact]
+	public void CharacterUnlock_StaysLockedWhileAnyTimeRemains_UnlocksAtZero()
+	{
+		using (var game = new GameHost().ToMenu())
+		{
+			DateTime waitStart = DateTime.Now.AddMinutes(-GameConstants.girlUnlockTimeInMinutes);
+			GameData.StartTime = waitStart.AddSeconds(30);
+			game.Wait(0.1f);
+			Assert.False(GameData.IsCharacterUnlocked);
+			GameData.StartTime = waitStart;
+			game.Wait(0.1f);
+			Assert.True(GameData.IsCharacterUnlocked);
+		}
+	}
+	#endregion
+
 	#region META DATA
 	static void WriteDownload(string text)
 	{
