@@ -123,7 +123,7 @@ public static class Program
 		Component component = ActiveComponent(target);
 		MethodInfo method = component == null ? null : component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
 			.FirstOrDefault(m => m.Name == target.Substring(target.IndexOf('.') + 1) && m.GetParameters().Length == (argument.HasValue ? 1 : 0));
-		if (method == null || component == null)
+		if (method == null)
 		{
 			Console.WriteLine("no active " + target);
 			return;
