@@ -269,6 +269,7 @@ public class GameController : Singleton<GameController> {
 				if (cloudData.ContainsKey ("playerCash")) {
 					highScore = cloudData ["playerCash"];
 					int cashCollectionNumber = int.Parse (highScore);
+					PlayerData.Cash = cashCollectionNumber;
 				}
 				if (cloudData.ContainsKey ("playerGemCount")) {
 					highScore = cloudData ["playerGemCount"];

@@ -578,6 +578,7 @@ public class GamePlayController : Singleton<GamePlayController>
         if (!GameData.IsTutorialWatched)
         {
             isTutorialWatchedInGame = false;
+            isTutorialActive = false;
         }
     }
 

@@ -173,7 +173,7 @@ public class GamePlayViewController : BaseController
     public void PerfectHitStreakImageState(int index, bool state)
     {
         refs.perfectComboHitImg.sprite = UIIconsData.Instance.perfectHitComboImg[index];
-        refs.perfectHitImage.SetNativeSize();
+        refs.perfectComboHitImg.SetNativeSize();
         refs.perfectComboHitImg.gameObject.SetActive(state);
         if (state)
         {
@@ -620,8 +620,9 @@ public class GamePlayViewController : BaseController
         float value = isZoomIn ? -2 : 2;
         // The field of view moves 2 degrees per frame and the loop ends only when it lands exactly
         // on endValue, so the start must differ from it by a multiple of 2; 60 to 50 takes five
-        // frames.
-        while (refs.cam.fieldOfView != endValue)
+        // frames. It also ends once the selection is closed or opened again, so the zoom that
+        // starts then takes over.
+        while (refs.cam.fieldOfView != endValue && refs.characterSelection.activeSelf == isZoomIn)
         {
             refs.cam.fieldOfView += value;
             yield return null;

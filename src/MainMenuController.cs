@@ -262,8 +262,8 @@ public class MainMenuController : BaseController {
 		for (int i = 0; i < 3; i++) {
 			UpgradeType upgradeType = (UpgradeType)i;
 			double cost = Singleton<GameController>.Instance.GetUpgradeCost(upgradeType);
-			// An upgrade at max has a cost of zero and counts as affordable here.
-			if (cost <= PlayerData.Cash) {
+			// An upgrade at max has a cost of zero and gets no notice.
+			if (cost > 0 && cost <= PlayerData.Cash) {
 				mainMenuViewController.SetUpgradeNotificationState(true, upgradeType);
 				mainMenuViewController.StartUpgradeNotificationAnimation(upgradeType);
 				break;

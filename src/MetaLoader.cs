@@ -34,6 +34,7 @@ public class MetaLoader
         {
             streamReader = File.OpenText(path);
             dataToParse = streamReader.ReadToEnd();
+            streamReader.Close();
 
             try
             {
@@ -100,7 +101,8 @@ public class MetaLoader
             }
         }
 
-        // These unload and close steps run only on success; the early return paths skip them.
+        // The unload runs only on success; the early return paths skip it. The reader was already
+        // closed after reading, so a bad file can be deleted above.
         if (textAsset != null)
         {
             Resources.UnloadAsset(textAsset);

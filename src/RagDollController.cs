@@ -59,10 +59,11 @@ public class RagDollController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only the animator is switched back on. The rigidbodies' kinematic state is left as it is.
+	/// The animator is switched back on and the rigidbodies go kinematic again.
 	/// </summary>
 	public void DisableRagdoll()
 	{
 		anim.enabled = true;
+		SetKinematic (true);
 	}
 }

@@ -306,7 +306,8 @@ public class SoundController : Singleton<SoundController>
 
     public void StopSfx()
     {
-        refs.sfxAudioSource[audioSourceIndex].Stop();
+        // PlaySfx has already moved the index on, so the source played last is the one before it.
+        refs.sfxAudioSource[(audioSourceIndex + refs.sfxAudioSource.Length - 1) % refs.sfxAudioSource.Length].Stop();
     }
 
     /// <summary>

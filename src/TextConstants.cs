@@ -59,9 +59,9 @@ public class TextConstants
     /// <summary>
     /// Rich text markup; size and colour tags must stay balanced for Unity UI to render them.
     /// </summary>
-    public static string DoubleReward = "<size=9>  WATCH AD\n </size> <color=#FFFFFFF>2x REWARD</color>";
-    public static string FourTimesReward = "<size=9>  WATCH AD\n </size> <color=#FFFFFFF>4x REWARD</color>";
-    public static string SixTimesReward = "<size=9>  WATCH AD\n </size> <color=#FFFFFFF>6x REWARD</color>";
+    public static string DoubleReward = "<size=9>  WATCH AD\n </size> <color=#FFFFFF>2x REWARD</color>";
+    public static string FourTimesReward = "<size=9>  WATCH AD\n </size> <color=#FFFFFF>4x REWARD</color>";
+    public static string SixTimesReward = "<size=9>  WATCH AD\n </size> <color=#FFFFFF>6x REWARD</color>";
 
     #endregion
 

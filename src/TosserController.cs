@@ -37,7 +37,7 @@ public class TosserController : MonoBehaviour
     public float tossorStrength = 1;
     public float accuracy = 1;
 
-    private void FixedUpdate()
+    private void Update()
     {
 
         if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.Space))

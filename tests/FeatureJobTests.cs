@@ -27,6 +27,16 @@ public class FeatureJobTests
 			Assert.True(Active(GameHost.Reward.gameObject));
 			Assert.Equal("OFFLINE EARNINGS", GameHost.Reward.rewardHeaderText.text);
 			Assert.Equal("60", GameHost.Reward.rewardValueText.text);
+			Assert.Matches("<color=#([0-9A-F]{6}|[0-9A-F]{8})>", GameHost.Reward.doubleText.text);
+
+			// Whole days away count too: 20 a minute for a day and 3 minutes.
+			game.Press<RewardEventHandler>(h => h.Claim());
+			game.Wait(3f);
+			EngineHost.SendApplicationPause(true);
+			DatabaseManager.SetTime("ApplicationPauseTime", DateTime.Now.AddDays(-1).AddMinutes(-3.1));
+			EngineHost.SendApplicationPause(false);
+			game.Wait(0.5f);
+			Assert.Equal("28860", GameHost.Reward.rewardValueText.text);
 		}
 	}
 
@@ -62,6 +72,11 @@ public class FeatureJobTests
 		using (var game = new GameHost().ToMenu())
 		{
 			GamePlayRefs play = GameHost.Play;
+			// Closed before the zoom-in ends, the camera still zooms back out to 60.
+			game.Press<GamePlayEventHandler>(h => h.OpenCharacterSelection());
+			game.Press<GamePlayEventHandler>(h => h.CharacterSelectionClosedClicked());
+			game.Wait(0.5f);
+			Assert.Equal(60f, play.cam.fieldOfView);
 			game.Press<GamePlayEventHandler>(h => h.OpenCharacterSelection());
 			Assert.True(Active(play.characterSelection) && Active(play.selectedState));
 			Assert.False(Active(GameHost.Menu.gameObject) || Active(play.leftButton));
@@ -186,10 +201,11 @@ public class FeatureJobTests
 		{
 			string cloud = Path.Combine(Application.persistentDataPath, "cloud", "UserState.txt");
 			Directory.CreateDirectory(Path.GetDirectoryName(cloud));
-			File.WriteAllText(cloud, "HighScore=1234");
+			File.WriteAllText(cloud, "HighScore=1234|playerCash=777");
 			EngineHost.LoadScene(0);
 			game.ToMenu();
 			Assert.Equal(1234, PlayerData.HighScore);
+			Assert.Equal(777, PlayerData.Cash);
 			Assert.True(GameHost.Shows("1234m"));
 			Assert.Equal(1234, DatabaseManager.GetDouble(GameConstants.HighScore));
 

@@ -126,6 +126,20 @@ public class RoundJobTests
 			Assert.Equal(PlayerData.HighScore.ToString("F0") + "m", play.bestLineText.text);
 			Assert.Equal("25M", play.badgeText.text);
 			Assert.True(Vibration.Count > 0);
+
+			// Shooting stars show in every round thrown past their distance, not just the first.
+			PlayerData.UpdateFirstThrow(5e6f);
+			Transform star = GameHost.Refs.planetsRefs.shootingStar;
+			for (int round = 0; round < 2; round++)
+			{
+				game.Press<RewardEventHandler>(h => h.Claim());
+				game.Wait(3f);
+				game.Press<MainMenuEventHandler>(h => h.Play());
+				game.WaitUntil(() => GameHost.GamePlay.IsAllowToTap);
+				game.Tap();
+				game.WaitUntil(() => star.gameObject.activeSelf);
+				game.WaitUntil(() => M.gameObject.activeInHierarchy && !Singleton<GameController>.Instance.IsGameStarted, 120f);
+			}
 		}
 	}
 
@@ -182,6 +196,7 @@ public class RoundJobTests
 			for (int i = 0; i < 5; i++)
 			{
 				game.WaitUntil(() => gp.IsAllowToTap);
+				Assert.True(GameHost.Play.TutorialHand.activeInHierarchy);
 				game.Tap();
 				Assert.Equal(i == 4, GameData.IsTutorialWatched);
 				game.WaitUntil(() => gp.direction == Direction.Up);
