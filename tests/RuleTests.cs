@@ -10,7 +10,7 @@ using Velvomex.Utils;
 using Xunit;
 
 /// <summary>
-/// The rules, branches and error paths the jobs rest on, one group of cases per test.
+/// The rules, branches and error paths the game's features rest on, one group of cases per test.
 /// </summary>
 public class RuleTests
 {

@@ -6,15 +6,15 @@ using Velvomex.Utils;
 using Xunit;
 
 /// <summary>
-/// One test per job of ../shared/JOBS.md for loading, the upgrade panel, a round, rewards, the
+/// One test each for loading, the upgrade panel, a round, rewards, the
 /// tuning fields, tutorials, autoplay and saved progress, all through the example's scene.
 /// </summary>
-public class RoundJobTests
+public class RoundTests
 {
 	static MainMenuRefs M => GameHost.Menu;
 
 	[Fact]
-	public void Job01_LoadingShowsHintAndBarThenMenuWithSavedCash()
+	public void LoadingShowsHintAndBarThenMenuWithSavedCash()
 	{
 		using (var game = new GameHost(start: false))
 		{
@@ -41,7 +41,7 @@ public class RoundJobTests
 	}
 
 	[Fact]
-	public void Job02_UpgradePanelShowsEachUpgrade()
+	public void UpgradePanelShowsEachUpgrade()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -63,7 +63,7 @@ public class RoundJobTests
 	}
 
 	[Fact]
-	public void Job03_BuyUpgradeUntilNoCashThenMax()
+	public void BuyUpgradeUntilNoCashThenMax()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -89,7 +89,7 @@ public class RoundJobTests
 	}
 
 	[Fact]
-	public void Job04_RoundTapThrowsHigherThenRewardForApex()
+	public void RoundTapThrowsHigherThenRewardForApex()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -113,7 +113,7 @@ public class RoundJobTests
 	}
 
 	[Fact]
-	public void Job05_RoundAdvancesGoalBestLineBadgeAndVibrates()
+	public void RoundAdvancesGoalBestLineBadgeAndVibrates()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -144,7 +144,7 @@ public class RoundJobTests
 	}
 
 	[Fact]
-	public void Job06_ClaimCreditsRewardThroughCoinsAndSavesIt()
+	public void ClaimCreditsRewardThroughCoinsAndSavesIt()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -164,7 +164,7 @@ public class RoundJobTests
 	}
 
 	[Fact]
-	public void Job15_TuningFieldsGoToGameplayAndComeBack()
+	public void TuningFieldsGoToGameplayAndComeBack()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -182,7 +182,7 @@ public class RoundJobTests
 	}
 
 	[Fact]
-	public void Job16_TapTutorialThenUpgradeTutorial()
+	public void TapTutorialThenUpgradeTutorial()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -212,7 +212,7 @@ public class RoundJobTests
 	}
 
 	[Fact]
-	public void Job17_AutoplayKeepsThrowing()
+	public void AutoplayKeepsThrowing()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -225,7 +225,7 @@ public class RoundJobTests
 	}
 
 	[Fact]
-	public void Job18_ProgressSurvivesRestartEncrypted()
+	public void ProgressSurvivesRestartEncrypted()
 	{
 		using (var game = new GameHost().ToMenu())
 		{

@@ -6,14 +6,16 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 7-14 and 19-22 of JOBS.md, each played through the scene's own handlers and events.
+/// Offline earnings, settings, character selection, purchases, rate us, pause, cloud save,
+/// notifications, analytics, the tosser prototype and the confirmation dialog, each played through
+/// the scene's own handlers and events.
 /// </summary>
-public class FeatureJobTests
+public class FeatureTests
 {
 	static bool Active(GameObject obj) => obj.activeInHierarchy;
 
 	[Fact]
-	public void Job07_OfflineEarningsPopupAfterTimeAway()
+	public void OfflineEarningsPopupAfterTimeAway()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -41,7 +43,7 @@ public class FeatureJobTests
 	}
 
 	[Fact]
-	public void Job08_SettingsTogglesAreShownAndSaved()
+	public void SettingsTogglesAreShownAndSaved()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -67,7 +69,7 @@ public class FeatureJobTests
 	}
 
 	[Fact]
-	public void Job09_CharacterSelectionCountdownUnlockAndChoice()
+	public void CharacterSelectionCountdownUnlockAndChoice()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -105,7 +107,7 @@ public class FeatureJobTests
 	}
 
 	[Fact]
-	public void Job10_PurchasesFailUnpaidAndApplyWhenApproved()
+	public void PurchasesFailUnpaidAndApplyWhenApproved()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -132,7 +134,7 @@ public class FeatureJobTests
 	}
 
 	[Fact]
-	public void Job11_RateUsFromTheFifthLaunchOnceALaunchUntilRated()
+	public void RateUsFromTheFifthLaunchOnceALaunchUntilRated()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -171,7 +173,7 @@ public class FeatureJobTests
 	}
 
 	[Fact]
-	public void Job12_PauseViewResumesOrGoesHome()
+	public void PauseViewResumesOrGoesHome()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -195,7 +197,7 @@ public class FeatureJobTests
 	}
 
 	[Fact]
-	public void Job13_HigherCloudHighScoreIsAdoptedAndPauseWritesCloud()
+	public void HigherCloudHighScoreIsAdoptedAndPauseWritesCloud()
 	{
 		using (var game = new GameHost(start: false))
 		{
@@ -216,7 +218,7 @@ public class FeatureJobTests
 	}
 
 	[Fact]
-	public void Job14_PauseSchedulesDailyNotificationResumeCancels()
+	public void PauseSchedulesDailyNotificationResumeCancels()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -232,7 +234,7 @@ public class FeatureJobTests
 	}
 
 	[Fact]
-	public void Job19_GoalReportsOnceToBothAnalyticsAndResumeActivatesSdk()
+	public void GoalReportsOnceToBothAnalyticsAndResumeActivatesSdk()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -254,7 +256,7 @@ public class FeatureJobTests
 	}
 
 	[Fact]
-	public void Job20_TosserTapThenSpaceTossesHigher()
+	public void TosserTapThenSpaceTossesHigher()
 	{
 		using (var game = new GameHost(scene: 1))
 		{
@@ -270,7 +272,7 @@ public class FeatureJobTests
 	}
 
 	[Fact]
-	public void Job21_TosserViewScalesReturnToStartValues()
+	public void TosserViewScalesReturnToStartValues()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
@@ -292,7 +294,7 @@ public class FeatureJobTests
 	}
 
 	[Fact]
-	public void Job22_ConfirmationDialogShowsModelTextsAndCloses()
+	public void ConfirmationDialogShowsModelTextsAndCloses()
 	{
 		using (var game = new GameHost().ToMenu())
 		{
