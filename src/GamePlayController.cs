@@ -686,7 +686,7 @@ public class GamePlayController : Singleton<GamePlayController>
         // lerpTime counts down while falling, so this percentage runs from the apex value back
         // toward 0, which is ground on curve03.
         double _percentage = lerpTime / timeToReachMaxDistance; 
-        currentDistance = MathfLerp(GameConstants.groundDistance, newMaxDistance, (double)tosserRefs.currentDistanceCurve03.Evaluate((float)_percentage));
+        currentDistance = MathfLerp(GameConstants.groundDistance, newMaxDistance, tosserRefs.currentDistanceCurve03.Evaluate((float)_percentage));
     }
     void LerpCurrentDistance()
     {
@@ -694,11 +694,11 @@ public class GamePlayController : Singleton<GamePlayController>
         double _percentage = (lerpTime) / timeToReachMaxDistance; 
         if(newMaxDistance >= GameConstants.curveDistance01)
         {
-            currentDistance = MathfLerp(GameConstants.groundDistance, newMaxDistance, (double)tosserRefs.currentDistanceCurve02.Evaluate((float)_percentage));				
+            currentDistance = MathfLerp(GameConstants.groundDistance, newMaxDistance, tosserRefs.currentDistanceCurve02.Evaluate((float)_percentage));				
         }
         else
         {			
-            currentDistance = MathfLerp(GameConstants.groundDistance, newMaxDistance, (double)tosserRefs.currentDistanceCurve01.Evaluate((float)_percentage));
+            currentDistance = MathfLerp(GameConstants.groundDistance, newMaxDistance, tosserRefs.currentDistanceCurve01.Evaluate((float)_percentage));
         }
     }
 
@@ -831,7 +831,7 @@ public class GamePlayController : Singleton<GamePlayController>
             AddPerfectHitStreak();
             // The multiplier ramps from the min to the max perfect multiplier as the streak fills.
             // Mathf.Lerp clamps it, and AddPerfectHitStreak caps the streak at maxNumberOfStreaks.
-            streakMultiplier = Mathf.Lerp(GameConstants.minPerfectMultiplier, GameConstants.maxPerfectMultiplier, ((float)perfectHitStreak) / ((float)GameConstants.maxNumberOfStreaks));
+            streakMultiplier = Mathf.Lerp(GameConstants.minPerfectMultiplier, GameConstants.maxPerfectMultiplier, (float)perfectHitStreak / GameConstants.maxNumberOfStreaks);
             accuracy = streakMultiplier;            
             // The third perfect hit in a row switches to the on-fire feedback. The same threshold
             // of 3 is used in PlayTrampolineParticles and PlayOnFireTrail.

@@ -28,7 +28,7 @@ public class MainMenuViewController : BaseController
 
 			if (Utility.IsiPhoneX())
 			{
-				this.refs.bottomContainer.localPosition += new Vector3(0f, (float)GameConstants.iphoneXBottomMargin, 0f);
+				this.refs.bottomContainer.localPosition += new Vector3(0f, GameConstants.iphoneXBottomMargin, 0f);
 			}
 
 			// Element 1 is read as the resting height and element 0 as the raised height, so these

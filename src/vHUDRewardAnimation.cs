@@ -60,7 +60,7 @@ public class vHUDRewardAnimation
     private float DisperseObjects(Dictionary<Vector3, GameObject> woolObjs, float loopCount, CurrencyType rewardType)
     {
         var time = 0.3f;
-        var obj = (GameObject)null;
+        GameObject obj = null;
         for (var i = 0; i < loopCount; i++)
         {
             obj = GetImageObject(GetCurrencySprite(rewardType));
