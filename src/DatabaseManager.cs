@@ -44,8 +44,7 @@ public class DatabaseManager
         string value = PlayerPrefs.GetString(encryptedKey, string.Empty);
         // A stored value that does not decrypt to an integer makes int.Parse throw; only a missing
         // or empty entry falls back to the default.
-        int reVal = string.IsNullOrEmpty(value) ? defaultValue : int.Parse(Encrypt(value));
-        return reVal;
+        return string.IsNullOrEmpty(value) ? defaultValue : int.Parse(Encrypt(value));
     }
 
     public static void SetFloat(string key, float value)
@@ -61,8 +60,7 @@ public class DatabaseManager
     {
         string encryptedKey = Encrypt(key);
         string value = PlayerPrefs.GetString(encryptedKey, string.Empty);
-        float reVal = string.IsNullOrEmpty(value) ? defaultValue : float.Parse(Encrypt(value));
-        return reVal;
+        return string.IsNullOrEmpty(value) ? defaultValue : float.Parse(Encrypt(value));
     }
 
     public static void SetDouble(string key, double value)
@@ -76,8 +74,7 @@ public class DatabaseManager
     {
         string encryptedKey = Encrypt(key);
         string value = PlayerPrefs.GetString(encryptedKey, string.Empty);
-        double reVal = string.IsNullOrEmpty(value) ? defaultValue : double.Parse(Encrypt(value));
-        return reVal;
+        return string.IsNullOrEmpty(value) ? defaultValue : double.Parse(Encrypt(value));
     }
 
     public static void SetString(string key, string value)

@@ -267,13 +267,10 @@ public class GameController : Singleton<GameController> {
 				PlayerData.CurrentScore = highScoreDouble;
 				PlayerData.ManageHighScore ();
 				if (cloudData.ContainsKey ("playerCash")) {
-					highScore = cloudData ["playerCash"];
-					int cashCollectionNumber = int.Parse (highScore);
-					PlayerData.Cash = cashCollectionNumber;
+					PlayerData.Cash = int.Parse (cloudData ["playerCash"]);
 				}
 				if (cloudData.ContainsKey ("playerGemCount")) {
-					highScore = cloudData ["playerGemCount"];
-					int gemCollectionNumber = int.Parse (highScore);
+					int gemCollectionNumber = int.Parse (cloudData ["playerGemCount"]);
 				}
 				SaveGameState ();
 				ReloadGame ();
@@ -288,8 +285,7 @@ public class GameController : Singleton<GameController> {
 
 		// Serialized as a single string that OnLoadCloudData parses back with
 		// Utility.StringToDictionary.
-		string saveState = Utility.DictionaryToString (cloudData);
-		return saveState;
+		return Utility.DictionaryToString (cloudData);
 	}
 
 	void ReloadGame(){

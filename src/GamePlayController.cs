@@ -1075,8 +1075,7 @@ public class GamePlayController : Singleton<GamePlayController>
         var x = Mathf.Clamp(value.x , min , max);
         var y = Mathf.Clamp(value.y, min, max);
         var z = Mathf.Clamp(value.z, min, max);
-        var clampedVector = new Vector3(x, y, z);
-        return clampedVector;
+        return new Vector3(x, y, z);
     }
 
     private void BestDistanceLine()
@@ -1651,8 +1650,7 @@ public class GamePlayController : Singleton<GamePlayController>
 
     private TimeSpan GetRemainingTime()
     {
-        var nowTime = DateTime.Now;
-        var diff = nowTime.Subtract(startTime);
+        var diff = DateTime.Now.Subtract(startTime);
         // If the device clock is set back before the stored start, the wait restarts from now
         // instead of growing.
         if (diff.TotalSeconds < 0)

@@ -36,8 +36,7 @@ public class ImageObjectsPool : ObjectsPool<Image>
     protected override Image GetNonCachedObject()
     {
         GameObject go = Object.Instantiate<GameObject>(_itemTemplate);
-        Image _itemPoolObject = go.GetComponent<Image>();
-        return _itemPoolObject;
+        return go.GetComponent<Image>();
     }
 
     /// <summary>

@@ -96,11 +96,8 @@ public class MainMenuViewController : BaseController
 	/// </summary>
 	public void ShowWarning(WarningType type)
 	{
-		Text warningText = this.refs.warningText;
-		string warningText2 = this.GetWarningText(type).ToUpper();
-
-		warningText.text = warningText2;
-		AnimationHandler.PlayWarningAnimation(this.refs.warningBGImage, warningText, 0.25f, 0.75f);
+		this.refs.warningText.text = this.GetWarningText(type).ToUpper();
+		AnimationHandler.PlayWarningAnimation(this.refs.warningBGImage, this.refs.warningText, 0.25f, 0.75f);
 	}
 
 	private string GetWarningText(WarningType type)

@@ -42,7 +42,6 @@ public class MetaLoader
             }
             catch (Exception)
             {
-                dataToParse = null;
                 textAsset = Resources.Load("Files/metaData") as TextAsset;
                 dataToParse = textAsset.text;
                 Debug.Log("Loading data from resources meta file");

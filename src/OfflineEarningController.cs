@@ -131,8 +131,6 @@ public class OfflineEarningController
 		DateTime startTime = DatabaseManager.GetTime("ApplicationPauseTime", DateTime.Now);
 		TimeSpan timeDifference = DateTime.Now.Subtract(startTime);
 		// Every whole minute away counts, days included, so 1 day 2 h 5 min 40 s gives 1565.
-		long timeInMinutes = (long)timeDifference.TotalMinutes;
-
-		return timeInMinutes;
+		return (long)timeDifference.TotalMinutes;
 	}
 }

@@ -419,9 +419,7 @@ public class PlanetController : GamePlayStateBaseController
 		float x = Mathf.Clamp(value.x, min, max);
 		float y = Mathf.Clamp(value.y, min, max);
 		float z = Mathf.Clamp(value.z, min, max);
-		Vector3 v = new Vector3(x, y, z);
-
-		return v;
+		return new Vector3(x, y, z);
 	}
 
 	public void StartGame()

@@ -76,14 +76,12 @@ public class RewardController : BaseController
 
     void SetRewardHeader()
     {
-        string header = rewardModel.rewardHeading;
-        rewardViewController.SetRewardHeaderText(header);
+        rewardViewController.SetRewardHeaderText(rewardModel.rewardHeading);
     }
 
     void SetRewardDesc()
     {
-        string desc = rewardModel.rewardDesc;
-        rewardViewController.SetRewardDescText(desc);
+        rewardViewController.SetRewardDescText(rewardModel.rewardDesc);
     }
 
     void AddReward()

@@ -168,8 +168,7 @@ public class SoundController : Singleton<SoundController>
 
     private AudioClip GetRandomTrampolineSound()
     {
-        int ran = Random.Range(0, refs.trampoline.Length);
-        return refs.trampoline[ran];
+        return refs.trampoline[Random.Range(0, refs.trampoline.Length)];
     }
 
     private AudioClip GetScreamSoundOnTapCount()

@@ -166,8 +166,7 @@ public class TosserController : MonoBehaviour
         float x = Mathf.Clamp(vector.x, min, max);
         float y = Mathf.Clamp(vector.y, min, max);
         float z = Mathf.Clamp(vector.z, min, max);
-        Vector3 newVector = new Vector3(x, y, z);
-        return newVector;
+        return new Vector3(x, y, z);
     }
 
     private void IsAllowedToTap()

@@ -154,10 +154,9 @@ public class vHUDRewardAnimation
     /// </summary>
     private Vector3 ConvertWorldSpaceToUI(Vector3 giftPosition)
     {
-        var temp = Camera.main.WorldToViewportPoint(giftPosition);
-        var temp1 = new Vector2((temp.x * Screen.width) - (Screen.width * 0.5f),
-            ((temp.y * Screen.height) - (Screen.height * 0.5f)));
-        return temp1;
+        var viewportPoint = Camera.main.WorldToViewportPoint(giftPosition);
+        return new Vector2((viewportPoint.x * Screen.width) - (Screen.width * 0.5f),
+            ((viewportPoint.y * Screen.height) - (Screen.height * 0.5f)));
     }
 
     private void PopOutComplete()
