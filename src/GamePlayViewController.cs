@@ -41,7 +41,7 @@ public class GamePlayViewController : BaseController
 
         startPosition = refs.startPosition.localPosition;
         endPosition = refs.endPosition.localPosition;
-        screenSize = Utility.DeviceAspectRatio() * 640;
+        screenSize = Utility.DeviceAspectRatio() * GameConstants.canvasWidth;
 
         cameraResetPos = refs.cam.transform.position;
         cameraResetRot = refs.cam.transform.rotation.eulerAngles;
