@@ -118,8 +118,8 @@ public class GameController : Singleton<GameController> {
 		return firstThrowController.IsFirstThrowMaxUpgraded ();
 	}
 
-	public void AddFirstThrowUpgradeData (FirstThrowUpgradeModel depthUpgradeModelData) {
-		firstThrowController.AddFirstThrowUpgradeData (depthUpgradeModelData);
+	public void AddFirstThrowUpgradeData (FirstThrowUpgradeModel firstThrowUpgradeModelData) {
+		firstThrowController.AddFirstThrowUpgradeData (firstThrowUpgradeModelData);
 	}
 
     #endregion
@@ -208,8 +208,8 @@ public class GameController : Singleton<GameController> {
 		return strengthController.isStrengthMaxUpgraded ();
 	}
 
-	public void AddStrengthUpgradeCollectionData (StrengthUpgradeModel gemCollectionUpgradeModelData) {
-		strengthController.AddStrengthUpgradeData (gemCollectionUpgradeModelData);
+	public void AddStrengthUpgradeCollectionData (StrengthUpgradeModel strengthUpgradeModelData) {
+		strengthController.AddStrengthUpgradeData (strengthUpgradeModelData);
 	}
 	public StrengthUpgradeModel GetCurrentStrengthModel(){
 		return strengthController.GetCurrentUpgradeModel ();

@@ -510,8 +510,8 @@ public class GamePlayController : Singleton<GamePlayController>
 
     private void UpdateTimer()
     {
-       TimeSpan timepast = CheckTimer();
-       gamePlayViewController.UpdateTime(string.Format("{0:D2}:{1:D2}:{2:D2}", timepast.Hours, timepast.Minutes, timepast.Seconds));
+       TimeSpan remainingTime = CheckTimer();
+       gamePlayViewController.UpdateTime(string.Format("{0:D2}:{1:D2}:{2:D2}", remainingTime.Hours, remainingTime.Minutes, remainingTime.Seconds));
     }
 
     void PlayerTap()

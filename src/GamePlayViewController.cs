@@ -119,18 +119,18 @@ public class GamePlayViewController : BaseController
         refs.bestLine.gameObject.SetActive(state);
     }
 
-    public void SetCurrentLine(float a)
+    public void SetCurrentLine(float yPosition)
     {
-        var temp = refs.currentLine.position;
-        temp.y = a;
-        refs.currentLine.position = temp;
+        var position = refs.currentLine.position;
+        position.y = yPosition;
+        refs.currentLine.position = position;
     }
 
-    public void SetBestLine(float a)
+    public void SetBestLine(float yPosition)
     {
-        var temp = refs.bestLine.position;
-        temp.y = a;
-        refs.bestLine.position = temp;
+        var position = refs.bestLine.position;
+        position.y = yPosition;
+        refs.bestLine.position = position;
     }
 
     public void OnFireObjState()
@@ -308,18 +308,18 @@ public class GamePlayViewController : BaseController
         refs.bestLineText.text = distance + "m";
     }
 
-    public void SetCurrentDistancePos(float a)
+    public void SetCurrentDistancePos(float yPosition)
     {
-        var temp = refs.currentDistanceText.transform.position;
-        temp.y = a;
-        refs.currentDistanceText.transform.position = temp;
+        var position = refs.currentDistanceText.transform.position;
+        position.y = yPosition;
+        refs.currentDistanceText.transform.position = position;
     }
 
-    public void SetHitTextPos(float a)
+    public void SetHitTextPos(float yPosition)
     {
-        var temp = refs.perfectHitObj.transform.localPosition;
-        temp.y = a;
-        refs.perfectHitObj.transform.localPosition = temp;
+        var position = refs.perfectHitObj.transform.localPosition;
+        position.y = yPosition;
+        refs.perfectHitObj.transform.localPosition = position;
     }
 
     public void SetFireParticles()

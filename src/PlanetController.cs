@@ -94,11 +94,11 @@ public class PlanetController : GamePlayStateBaseController
 
 	private void RotatePlanets(int i)
 	{
-		int Direction = Random.Range(0, 2) == 0 ? 1 : -1;
+		int direction = Random.Range(0, 2) == 0 ? 1 : -1;
 
 		if (i != this.planetRefs.planets.Length - 1)
 		{
-			this.planetRefs.planets[i].DORotate(Vector3.forward * 360 * Direction, GameConstants.planetsRotationTime, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1, LoopType.Incremental);
+			this.planetRefs.planets[i].DORotate(Vector3.forward * 360 * direction, GameConstants.planetsRotationTime, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1, LoopType.Incremental);
 		}
 	}
 
@@ -374,14 +374,14 @@ public class PlanetController : GamePlayStateBaseController
 		while (true)
 		{
 			// The star flies for half of each wait, so it finishes before the next one can start.
-			float couTime = Random.Range(0.5f, 2);
+			float waitTime = Random.Range(0.5f, 2);
 
 			if (this.currentDistance > GameConstants.shootingStarsAppearanceDistance)
 			{
-				this.ShotStar(couTime * 0.5f);
+				this.ShotStar(waitTime * 0.5f);
 			}
 
-			yield return new WaitForSeconds(couTime);
+			yield return new WaitForSeconds(waitTime);
 		}
 	}
 

@@ -261,19 +261,19 @@ public class SoundController : Singleton<SoundController>
         {
             return 0;
         }
-        bool boolNumberNotFound = false;
-        int temp = 0;
-        while (!boolNumberNotFound)
+        bool hasChanged = false;
+        int currentRan = 0;
+        while (!hasChanged)
         {
             // Unity's int Random.Range excludes the upper bound.
-            temp = Random.Range(0, size);
-            if (temp != lastRan)
+            currentRan = Random.Range(0, size);
+            if (currentRan != lastRan)
             {
-                boolNumberNotFound = true;
-                lastRan = temp;
+                hasChanged = true;
+                lastRan = currentRan;
             }
         }
-        return temp;
+        return currentRan;
     }
 
     #region music and sfx controller

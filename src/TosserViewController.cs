@@ -35,28 +35,28 @@ public class TosserViewController
         tosserRefs = Singleton<GameRefs>.Instance.tosserRefs;
     }
 
-    public void SetStartValue(float evalue, float bvalue)
+    public void SetStartValue(float environmentValue, float buddyValue)
     {
-        environmentStartValue = evalue;
-        buddyStartValue = bvalue;
+        environmentStartValue = environmentValue;
+        buddyStartValue = buddyValue;
     }
 
-    public void SetUpValues(float etime, Ease eease, float btime, Ease bease)
+    public void SetUpValues(float environmentTime, Ease environmentEase, float buddyTime, Ease buddyEase)
     {
-        environmentUpTime = etime;
-        environmentUpEase = eease;
+        environmentUpTime = environmentTime;
+        environmentUpEase = environmentEase;
 
-        buddyUpTime = btime;
-        buddyUpEase = bease;
+        buddyUpTime = buddyTime;
+        buddyUpEase = buddyEase;
     }
 
-    public void SetDownValues(float etime, Ease eease, float btime, Ease bease)
+    public void SetDownValues(float environmentTime, Ease environmentEase, float buddyTime, Ease buddyEase)
     {
-        environmentDownTime = etime;
-        environmentDownEase = eease;
+        environmentDownTime = environmentTime;
+        environmentDownEase = environmentEase;
 
-        buddyDownTime = btime;
-        buddyDownEase = bease;
+        buddyDownTime = buddyTime;
+        buddyDownEase = buddyEase;
     }
 
     public void SetForwardValues(float time, Ease ease)

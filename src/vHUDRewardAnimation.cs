@@ -57,7 +57,7 @@ public class vHUDRewardAnimation
         AddReward(remainingRewardQuantity, rewardType);
     }
 
-    private float DisperseObjects(Dictionary<Vector3, GameObject> woolObjs, float loopCount, CurrencyType rewardType)
+    private float DisperseObjects(Dictionary<Vector3, GameObject> rewardObjects, float loopCount, CurrencyType rewardType)
     {
         var time = 0.3f;
         GameObject obj = null;
@@ -67,7 +67,7 @@ public class vHUDRewardAnimation
             // Random spread within 200 local units of the container centre.
             var randPos = Random.insideUnitCircle * 200;
             obj.transform.DOLocalMove(randPos, time);
-            woolObjs.Add(randPos, obj);
+            rewardObjects.Add(randPos, obj);
         }
 
         return time;
