@@ -104,7 +104,7 @@ public class GameConstants
     #region Distances and Factors
 
     /// <summary>
-    /// A name for the base of a logarithm over time; the shown code does not use it.
+    /// The base of the logarithm that turns a throw's height above ground into its flight time.
     /// </summary>
     public static float timeLogBase = 10f;
     public static float firstTimeMaxDistanceFactor = 1.5f;
