@@ -1,6 +1,5 @@
 using Velvomex.Utils;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Drives the main menu view; every method except Open and the constructor assumes Open has run
